@@ -202,11 +202,11 @@ public class HomeSceneManager : MonoBehaviour
     public void ShowOfflineAds1(Image image, Image image1)
     {
         print("App_ID----------------------------------?      " + PlayerPrefs.GetInt("App_ID", 0));
-        print("totalcount----------------------------------?      " + PlayerPrefs.GetInt("totalcount", 0));
+        print("totalcount----------------------------------?      " + PlayerPrefs.GetInt("totalcount_landscape", 0));
 
         // With no cached ads there is nothing to rotate through, so this returns before touching
         // the images or the index.
-        if (PlayerPrefs.GetInt("totalcount", 0) == 0)
+        if (PlayerPrefs.GetInt("totalcount_landscape", 0) == 0)
             return;
 
         // Records the index being shown so Download opens the link that matches this ad, even
@@ -215,17 +215,17 @@ public class HomeSceneManager : MonoBehaviour
         Texture2D texture2D = new Texture2D(1, 1);
         Texture2D texture_icon = new Texture2D(1, 1);
 
-        print(" File.Exists-----------------------------?      " + File.Exists(Application.persistentDataPath + "/landscape_texture" + i));
-        print(" File.Exists-----------------------------?      " + File.Exists(Application.persistentDataPath + "/icon_texture" + i));
+        print(" File.Exists-----------------------------?      " + File.Exists(Application.persistentDataPath + "/texture_landscape" + i));
+        print(" File.Exists-----------------------------?      " + File.Exists(Application.persistentDataPath + "/Icon" + i));
 
 
         // This variant skips an index only when both files are missing. If just one exists,
         // ReadAllBytes is still called on both.
-        if (!File.Exists(Application.persistentDataPath + "/landscape_texture" + i)  && !File.Exists(Application.persistentDataPath + "/icon_texture" + i))
+        if (!File.Exists(Application.persistentDataPath + "/texture_landscape" + i)  && !File.Exists(Application.persistentDataPath + "/Icon" + i))
         {
             i++;
             // Wraps the index back to 0 at totalcount, so indices run 0..totalcount-1.
-            if (i == PlayerPrefs.GetInt("totalcount", 0))
+            if (i == PlayerPrefs.GetInt("totalcount_landscape", 0))
             {
                 i = 0;
             }
@@ -233,23 +233,23 @@ public class HomeSceneManager : MonoBehaviour
         }
         else
         {
-            texture_icon.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/icon_texture" + i));
+            texture_icon.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/Icon" + i));
             Sprite sprite = Sprite.Create(texture_icon, new Rect(0, 0, texture_icon.width, texture_icon.height), new Vector2(0.0f, 0.0f));
             image.sprite = sprite;
 
             image.gameObject.SetActive(true);
 
             
-            texture2D.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/landscape_texture" + i));
+            texture2D.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/texture_landscape" + i));
             Sprite sprite1 = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.0f, 0.0f));
             image1.sprite = sprite1;
             image1.gameObject.SetActive(true);
 
             i++;
 
-            print("totalcount  ------------------  >     " + PlayerPrefs.GetInt("totalcount", 0));
+            print("totalcount  ------------------  >     " + PlayerPrefs.GetInt("totalcount_landscape", 0));
 
-            if (i == PlayerPrefs.GetInt("totalcount", 0))
+            if (i == PlayerPrefs.GetInt("totalcount_landscape", 0))
             {
                 i = 0;
             }
