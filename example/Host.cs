@@ -35,7 +35,7 @@ public static class Host
             {
                 case "wait": Engine.Run(double.Parse(w[1], Inv)); break;
                 case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
-                case "axis": Engine.SetAxis(w[1], float.Parse(w[2], Inv)); break;
+                case "axis": Engine.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)).Trim('"'), float.Parse(w[w.Length - 1], Inv)); break;
                 case "pointer": Pointer(Find(w[1]), w[2], w.Length > 4 ? new Vector2(float.Parse(w[3], Inv), float.Parse(w[4], Inv)) : Vector2.zero); break;
                 case "call": Call(w); break;
                 case "set": Set(w); break;

@@ -104,7 +104,7 @@ namespace UnityEngine
             Each("FixedUpdate");
             Each("Update");
             RunCoroutines();
-            foreach (var call in invokes.Where(i => i.due <= now + 1e-9).ToList())
+            foreach (var call in invokes.Where(i => i.due <= now + 1e-5).ToList())
             {
                 invokes.Remove(call);
                 if (call.owner)
@@ -237,7 +237,7 @@ namespace UnityEngine
                 }
                 if (c.frame == frame)
                     continue;
-                if (c.wait is WaitForSeconds && now + 1e-9 < c.until)
+                if (c.wait is WaitForSeconds && now + 1e-5 < c.until)
                     continue;
                 (c.wait as WWW)?.Finish();
                 Advance(c);
