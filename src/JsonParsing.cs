@@ -85,8 +85,8 @@ public class JsonParsing : MonoBehaviour
 
         PlayerPrefs.SetString("Status", PJD.Status);
         // Entries missing any of the three images are skipped. The PlayerPrefs key suffix is the
-        // entry's index in "data", but the saved files are numbered by list position, so the two
-        // differ once an entry is skipped.
+        // entry's list position, the number its saved files get, so Download finds the link of the
+        // ad shown.
         for (int i=0;i< fetchdata["data"].Count; i++)
         {
             if (fetchdata["data"][i]["thumb_image"].ToString() != string.Empty && fetchdata["data"][i]["full_thumb_image"].ToString() != string.Empty && fetchdata["data"][i]["full_thumb_image_landscape"].ToString() != string.Empty)
@@ -95,15 +95,15 @@ public class JsonParsing : MonoBehaviour
                 // Spaces are encoded as %20 so the URL can be requested.
                 tempString_1 = tempString_1.Replace(" ", "%20");
                 PJD.thumb_image.Add(tempString_1);
-                PlayerPrefs.SetString("PackageName"+i, fetchdata["data"][i]["package_name"].ToString());
-                PlayerPrefs.SetString("AppName_Icon_Ads"+i, fetchdata["data"][i]["name"].ToString());
+                PlayerPrefs.SetString("PackageName"+(PJD.thumb_image.Count - 1), fetchdata["data"][i]["package_name"].ToString());
+                PlayerPrefs.SetString("AppName_Icon_Ads"+(PJD.thumb_image.Count - 1), fetchdata["data"][i]["name"].ToString());
                 string tempString_2 = fetchdata["data"][i]["full_thumb_image"].ToString();
                 tempString_2 = tempString_2.Replace(" ", "%20");
                 PJD.full_thumb_image.Add(tempString_2);
                 string tempString_3 = fetchdata["data"][i]["full_thumb_image_landscape"].ToString();
                 tempString_3 = tempString_3.Replace(" ", "%20");
                 PJD.full_thumb_image_landscape.Add(tempString_3);
-                PlayerPrefs.SetString("Applink"+i, fetchdata["data"][i]["app_link"].ToString());
+                PlayerPrefs.SetString("Applink"+(PJD.thumb_image.Count - 1), fetchdata["data"][i]["app_link"].ToString());
 
             }
 

@@ -58,6 +58,8 @@ public class HomeTests
         Assert.Equal(32, g.Get<Image>("Image_Icon").sprite.texture.height);
         Assert.Equal(1, g.Pref("App_ID"));
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.cargoship", g.Do("call HomeSceneManager.Download"));
+        g.Do("call HomeSceneManager.Open_IntroPanel");
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.snowplow", g.Do("call HomeSceneManager.Download"));
         g.Do("call HomeSceneManager.Close_Offline_Ads");
         Assert.False(g.Active("OfflineAds"));
     }

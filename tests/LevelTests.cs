@@ -186,7 +186,7 @@ public class LevelTests
         g.Do("set MainCamera RCCCameraOrbit.enabled true", "wait 0.02");
         Transform cam = g["MainCamera"].transform;
         Assert.Equal(80f, cam.eulerAngles.x, 1);
-        Assert.Equal(10f, Vector3.Distance(cam.position, Truck().position), 2);
+        Assert.Equal(10f, (cam.position - Truck().position).magnitude, 2);
         float yaw = cam.eulerAngles.y;
         g.Do("axis \"Mouse X\" 1", "axis Mouse Y 100", "wait 0.02");
         Assert.Equal(10f, cam.eulerAngles.x, 1);

@@ -33,9 +33,9 @@ public class StartTests
         Assert.Equal("1", PlayerPrefs.GetString("Status"));
         Assert.Equal("Loopland", PlayerPrefs.GetString("Country_Name"));
         Assert.Equal("com.example.cargoship", PlayerPrefs.GetString("PackageName0"));
-        Assert.Equal("Snow Plow Rescue", PlayerPrefs.GetString("AppName_Icon_Ads2"));
-        Assert.Contains("snowplow", PlayerPrefs.GetString("Applink2"));
-        Assert.Equal("", PlayerPrefs.GetString("PackageName1"));
+        Assert.Equal("Snow Plow Rescue", PlayerPrefs.GetString("AppName_Icon_Ads1"));
+        Assert.Contains("snowplow", PlayerPrefs.GetString("Applink1"));
+        Assert.Equal("", PlayerPrefs.GetString("PackageName2"));
         foreach (string kind in new[] { "icon", "portrait", "landscape" })
             Assert.Equal(2, g.Pref("totalcount_" + kind));
         foreach (string file in new[] { "Icon", "texture_portrait", "texture_landscape" })

@@ -16,7 +16,7 @@ public class WidgetTests
         Assert.Equal(0f, cam.eulerAngles.y, 2);
         g.Do("pointer TouchPad drag 0 40", "wait 0.1", "pointer TouchPad drag 0 60", "wait 0.1");
         Assert.Equal(5f, cam.eulerAngles.y, 2);
-        Assert.Equal(Vector3.Distance(Vector3.zero, new Vector3(0, 2, -10)), cam.position.magnitude, 3);
+        Assert.Equal(new Vector3(0, 2, -10).magnitude, cam.position.magnitude, 3);
         g.Do("pointer TouchPad drag 0 -40", "wait 0.1");
         Assert.Equal(0f, cam.eulerAngles.y, 2);
         g.Do("pointer TouchPad up", "wait 0.1");

@@ -192,7 +192,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name; an exception is printed, as the engine would log it.</summary>
-        public static void Call(MonoBehaviour target, string name)
+        internal static void Call(MonoBehaviour target, string name)
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null)

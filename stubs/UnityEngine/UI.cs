@@ -50,7 +50,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
-        public int pointerId;
 
         public PointerEventData(EventSystem eventSystem) { }
     }
