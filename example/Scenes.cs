@@ -106,7 +106,6 @@ public static class Scenes
         m.mainCamera = camera;
         m.mainCanvas = canvas;
         m.Trucks = Enumerable.Range(0, 3).Select(i => Go("Truck" + i, showroom, false)).ToArray();
-        m.spawnPoints = new[] { showroom.transform };
         m.txtCoins = Txt("Coins", canvas);
         m.txtStars = Txt("Stars", canvas);
         m.MoreGame = Ui("MoreGame", canvas, true, typeof(Image), typeof(Button));
@@ -168,7 +167,7 @@ public static class Scenes
         Click(m.gameObject);
         select.Prev = Ui("Prev", canvas, true, typeof(Button));
         select.Next = Ui("Next", canvas, true, typeof(Button));
-        m.coinsTXT = m.coinText = Txt("Coins", canvas);
+        m.coinsTXT = Txt("Coins", canvas);
         m.btnSound = Img("SoundButton", canvas).gameObject;
         m.soundsSprites = new[] { Blank("SoundOn"), Blank("SoundOff") };
         m.OuterPanel = select.OuterPanel = Ui("OuterPanel", canvas, false);
@@ -186,11 +185,10 @@ public static class Scenes
         m.speedPriceText = speed[1];
         m.brakeTXT = brake[0];
         m.brakePriceText = brake[1];
-        m.Price = new[] { engine[1], speed[1], brake[1] };
         m.EnginePowerPrize = Enumerable.Range(1, 10).Select(i => i * 500).ToArray();
         m.SpeedPowerPrize = Enumerable.Range(1, 10).Select(i => i * 400).ToArray();
         m.BrakePowerPrize = Enumerable.Range(1, 10).Select(i => i * 300).ToArray();
-        m.controlPanel = m.ControlPanel = ControlsPanel(canvas);
+        m.controlPanel = ControlsPanel(canvas);
         m.Shop = Ui("Shop", canvas, false);
         m.moreCoinsPanel = Panel("MoreCoinsPanel", canvas, "Not enough coins");
         m.No_Connection_Panel = Panel("No_Connection_Panel", canvas, "No connection");
