@@ -22,12 +22,12 @@ public class AdCamera : MonoBehaviour
         Vector2 direction = touchPad.GetDirection();
         float positionCamera = direction.y * speed;
 
-        // A turn of 5 degrees happens only when the scaled drag changes, so a steady held drag
-        // turns once; a y of 0 turns positively.
-        if (currentTranslation != positionCamera)
+        // A turn of rotationSpeed degrees happens on every step while the pad is dragged, in the
+        // drag's vertical direction; a released pad (a y of 0) does not turn.
+        if (positionCamera != 0f)
         {
             currentTranslation = positionCamera;
-            transform.RotateAround(point, new Vector3(0f, 1f, 0f), 5f * (direction.y >= 0f ? 1f : -1f));
+            transform.RotateAround(point, new Vector3(0f, 1f, 0f), rotationSpeed * (direction.y >= 0f ? 1f : -1f));
         }
     }
 }

@@ -17,7 +17,7 @@ public class HomeSceneManager : MonoBehaviour
     public GameObject OfflineAds;
     public GameObject MoreGame;
 
-    int i, currentindex;
+    int i, currentindex, skipped;
     public GameObject Thnku, Main_emoji;
     public Sprite[] emoji_list;
 
@@ -219,20 +219,27 @@ public class HomeSceneManager : MonoBehaviour
         print(" File.Exists-----------------------------?      " + File.Exists(Application.persistentDataPath + "/Icon" + i));
 
 
-        // This variant skips an index only when both files are missing. If just one exists,
-        // ReadAllBytes is still called on both.
-        if (!File.Exists(Application.persistentDataPath + "/texture_landscape" + i)  && !File.Exists(Application.persistentDataPath + "/Icon" + i))
+        // An index is skipped when either file is missing, so only complete ad pairs are shown.
+        if (!File.Exists(Application.persistentDataPath + "/texture_landscape" + i)  || !File.Exists(Application.persistentDataPath + "/Icon" + i))
         {
             i++;
-            // Wraps the index back to 0 at totalcount, so indices run 0..totalcount-1.
-            if (i == PlayerPrefs.GetInt("totalcount_landscape", 0))
+            // Wraps the index back to 0 at totalcount or past it (a stored index from a longer
+            // list), so indices run 0..totalcount-1.
+            if (i >= PlayerPrefs.GetInt("totalcount_landscape", 0))
             {
                 i = 0;
+            }
+            // Once every index has been skipped, no complete pair is cached and nothing is shown.
+            if (++skipped > PlayerPrefs.GetInt("totalcount_landscape", 0))
+            {
+                skipped = 0;
+                return;
             }
             ShowOfflineAds1(image, image1);
         }
         else
         {
+            skipped = 0;
             texture_icon.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/Icon" + i));
             Sprite sprite = Sprite.Create(texture_icon, new Rect(0, 0, texture_icon.width, texture_icon.height), new Vector2(0.0f, 0.0f));
             image.sprite = sprite;
@@ -275,9 +282,14 @@ public class HomeSceneManager : MonoBehaviour
         if (!File.Exists(Application.persistentDataPath + "/texture_landscape" + i) || !File.Exists(Application.persistentDataPath + "/Icon" + i))
         {
             i++;
-            if (i == PlayerPrefs.GetInt("totalcount_landscape", 0))
+            if (i >= PlayerPrefs.GetInt("totalcount_landscape", 0))
             {
                 i = 0;
+            }
+            if (++skipped > PlayerPrefs.GetInt("totalcount_landscape", 0))
+            {
+                skipped = 0;
+                return;
             }
             // The recursion passes the serialized fields rather than the parameters, so after any
             // skip the ad lands in Image_ladnscap and Image_Icon.
@@ -285,6 +297,7 @@ public class HomeSceneManager : MonoBehaviour
         }
         else
         {
+            skipped = 0;
             texture_icon.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/Icon" + i));
             Sprite sprite = Sprite.Create(texture_icon, new Rect(0, 0, texture_icon.width, texture_icon.height), new Vector2(0.0f, 0.0f));
             image1.sprite = sprite;

@@ -115,7 +115,7 @@ public class InitiateTruckObject : MonoBehaviour
             }
         }
 
-        print("Current level :-" + PlayerPrefs.GetInt("Level") + " ,Current_Scene :-" + scene[PlayerPrefs.GetInt("Level") - 1] + " ,Mode :-" + mode[PlayerPrefs.GetInt("Level") - 1]);
+        print("Current level :-" + PlayerPrefs.GetInt("Level", 1) + " ,Current_Scene :-" + scene[PlayerPrefs.GetInt("Level", 1) - 1] + " ,Mode :-" + mode[PlayerPrefs.GetInt("Level", 1) - 1]);
      
         IntialteTruck();
     }

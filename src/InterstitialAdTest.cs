@@ -46,6 +46,12 @@ public class InterstitialAdTest : MonoBehaviour
     {
         print("Loading interstitial ad...");
 
+        // The ad object being replaced is released first.
+        if (this.interstitialAd != null)
+        {
+            this.interstitialAd.Dispose();
+        }
+
         this.interstitialAd = new InterstitialAd(
            "YOUR_PLACEMENT_ID"
            );
@@ -122,7 +128,6 @@ public class InterstitialAdTest : MonoBehaviour
 
 
             isLoaded = false;
-            FromGame_Over = false;
 
 
 

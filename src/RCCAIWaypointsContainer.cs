@@ -13,6 +13,9 @@ public class RCCAIWaypointsContainer : MonoBehaviour {
 
 		for (int i = 0; i < waypoints.Count;i++){
 
+			if (!waypoints[i])
+				continue;
+
 			Gizmos.color = new Color(0f,1f,1f,0.3f);
 			Gizmos.DrawSphere(waypoints[i].transform.position, 2f);
 			Gizmos.DrawWireSphere(waypoints[i].transform.position, 20f);
@@ -26,7 +29,7 @@ public class RCCAIWaypointsContainer : MonoBehaviour {
 					Gizmos.DrawLine( waypoints[i].position, waypoints[i + 1].position );
 				}
 				
-				if (i < waypoints.Count - 2){
+				if (i < waypoints.Count - 2 && waypoints[waypoints.Count - 1] && waypoints[0]){
 
 					Gizmos.DrawLine( ( waypoints[waypoints.Count - 1].position ), waypoints[0].position);
 

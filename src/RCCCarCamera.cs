@@ -197,7 +197,7 @@ public class RCCCarCamera : MonoBehaviour {
     {
         yield return new WaitForSeconds(InitiateTruckObject.Instance.gameObject.GetComponent<AudioSource>().clip.length);
         FindObjectOfType<InterstitialAdTest>().ShowInterstitial();
-        SceneManager.LoadSceneAsync("Level" + scene[PlayerPrefs.GetInt("Level") - 1]);
+        SceneManager.LoadSceneAsync("Level" + scene[PlayerPrefs.GetInt("Level", 1) - 1]);
     }
 
     public void NextLevel()
@@ -212,7 +212,7 @@ public class RCCCarCamera : MonoBehaviour {
         
         // cl is the next level number. The lowercase key "level" + cl equal to 1 marks it as
         // unlocked, and it is separate from "Level".
-        int cl = PlayerPrefs.GetInt("Level") + 1;
+        int cl = PlayerPrefs.GetInt("Level", 1) + 1;
         print("Total Stars :==> " + PlayerPrefs.GetInt("TotalStar"));
        
         // Levels 6–10 and 11–15 require upgrade thresholds that depend on the truck. Other levels

@@ -82,6 +82,19 @@ public class HomeTests
     }
 
     [Fact]
+    public void HouseAdStartsOverFromAStoredIndexPastTheListAndShowsNothingWithNoCompletePair()
+    {
+        using var g = new Game("App_ID=5", server: true);
+        g.Do("wait 5.2", "call HomeSceneManager.Open_IntroPanel");
+        Assert.Equal(1, g.Pref("App_ID"));
+        foreach (string icon in Directory.GetFiles(g.Dir, "Icon*"))
+            File.Delete(icon);
+        string said = g.Do("call HomeSceneManager.Open_IntroPanel", "call HomeSceneManager.ShowOfflineAds1 Image_Icon Image_ladnscap");
+        Assert.Equal(1, g.Pref("App_ID"));
+        Assert.DoesNotMatch("Error|Exception", said);
+    }
+
+    [Fact]
     public void PlayShowsTheLoadingCanvasAndLoadsTheLevelsSceneAfterSixSeconds()
     {
         using var g = new Game("FirstTime=0 Level=4");

@@ -28,6 +28,19 @@ public class LevelTests
         Assert.Equal(12f, g.Get<RCCCarCamera>("MainCamera").distance);
     }
 
+    [Fact]
+    public void WithNoSavedLevelTheLevelStartsAsOneAndRetryAndNextFollowIt()
+    {
+        using var g = new Game("FirstTime=0 level2=1").InLevel();
+        Assert.NotNull(g["Truck0(Clone)"]);
+        GameObject before = g["LevelManager"];
+        g.Do("call RCCCarCamera.Retry", "wait 0.4");
+        Assert.NotSame(before, g["LevelManager"]);
+        g.Do("call RCCCarCamera.NextLevel", "wait 0.4");
+        Assert.Equal(2, g.Pref("Level"));
+        Assert.Equal("Level2", Engine.ActiveScene);
+    }
+
     [Theory]
     [InlineData(1, 0, 0, false)]
     [InlineData(2, 1, 0, false)]
@@ -140,7 +153,7 @@ public class LevelTests
     {
         using var g = Level("Level=20");
         Assert.False(g.Active("Congras"));
-        g.Do("call InterstitialAdTest.ShowInterstitial", "set InterstitialAdTest.FromGame_Over true", "wait 0.1");
+        g.Do("set InterstitialAdTest.FromGame_Over true", "call InterstitialAdTest.ShowInterstitial", "wait 0.1");
         Assert.True(g.Active("Congras"));
         Assert.True(g.Active("Padado2"));
         g.Do("call RCCCarCamera.Congras_Close");

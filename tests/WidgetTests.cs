@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using ProgressBar;
 using ProgressBar.Utils;
@@ -8,19 +9,19 @@ using Xunit;
 public class WidgetTests
 {
     [Fact]
-    public void AdCameraTurnsFiveDegreesRoundItsTargetEachTimeTheDragChanges()
+    public void AdCameraTurnsRoundItsTargetWhileDraggedAndStopsOnRelease()
     {
         using var g = new Game();
         g.AtHome().Do("call InterstitialAdTest.NextScene", "wait 0.1", "pointer TouchPad down 0 0", "wait 0.1");
         Transform cam = g["MainCamera"].transform;
         Assert.Equal(0f, cam.eulerAngles.y, 2);
-        g.Do("pointer TouchPad drag 0 40", "wait 0.1", "pointer TouchPad drag 0 60", "wait 0.1");
-        Assert.Equal(5f, cam.eulerAngles.y, 2);
+        g.Do("pointer TouchPad drag 0 40", "wait 0.1");
+        Assert.Equal(50f, cam.eulerAngles.y, 2);
         Assert.Equal(new Vector3(0, 2, -10).magnitude, cam.position.magnitude, 3);
-        g.Do("pointer TouchPad drag 0 -40", "wait 0.1");
-        Assert.Equal(0f, cam.eulerAngles.y, 2);
+        g.Do("pointer TouchPad drag 0 -40", "wait 0.06");
+        Assert.Equal(20f, cam.eulerAngles.y, 2);
         g.Do("pointer TouchPad up", "wait 0.1");
-        Assert.Equal(5f, cam.eulerAngles.y, 2);
+        Assert.Equal(20f, cam.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -46,6 +47,9 @@ public class WidgetTests
         g.Do("call ProgressRadialBehaviour.DecrementValue 150", "wait 3");
         Assert.Equal(0f, g.Get<Image>("ProgressBar").fillAmount);
         Assert.Equal(1, completed);
+        g.Do(Enumerable.Repeat("call ProgressRadialBehaviour.IncrementValue 2", 50).Append("wait 3").ToArray());
+        Assert.True(bar.isDone);
+        Assert.Equal(2, completed);
     }
 
     [Fact]

@@ -33,9 +33,10 @@ namespace ProgressBar
         [SerializeField] private Utils.OnCompleteEvent OnCompleteMethods = null;
 
 		/// <summary>
-		/// Exact equality is reliable because m_Value is clamped to exactly 1 when it overflows.
+		/// Steps whose float sum falls just short of 1 also count as done, so the comparison is
+		/// approximate.
 		/// </summary>
-		public bool isDone { get { return m_Value == 1f; } }
+		public bool isDone { get { return Mathf.Approximately(m_Value, 1f); } }
 		public bool isPaused { get { return TransitoryValue == m_Value; } }
 
 		void Start()
