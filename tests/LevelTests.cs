@@ -31,7 +31,7 @@ public class LevelTests
     [Fact]
     public void WithNoSavedLevelTheLevelStartsAsOneAndRetryAndNextFollowIt()
     {
-        using var g = new Game("FirstTime=0 level2=1").InLevel();
+        using var g = Level("level2=1");
         Assert.NotNull(g["Truck0(Clone)"]);
         GameObject before = g["LevelManager"];
         g.Do("call RCCCarCamera.Retry", "wait 0.4");
